@@ -1,0 +1,7 @@
+public enum Page {
+	None,
+	Main,
+	Options,
+	HowToPlay,
+	Credits
+}
