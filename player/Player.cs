@@ -6,6 +6,7 @@ using System.Linq;
 using UnityEngine;
 
 public static class Player {
+	public static bool ongui;
 	public static LevelController level;
 	public static CharacterScript character;
 	public static EasyButton explosionButton;
@@ -15,6 +16,11 @@ public static class Player {
 	static readonly string[] menuHandlers = { "classicButtonPressed", "fixedButtonPressed", "continueButtonPressed", "howToButtonPressed", "backButtonPressed", "RestartGame" };
 
 	public static void Main (string[] args) {
+		foreach (string arg in args) {
+			string[] size = arg.Split('x');
+			if (arg == "ongui") ongui = true;
+			else if (size.Length == 2) { Screen.width = int.Parse(size[0]); Screen.height = int.Parse(size[1]); }
+		}
 		Start();
 		Console.WriteLine(Show());
 		for (string line; (line = Console.ReadLine()) != null; ) {
@@ -72,7 +78,7 @@ public static class Player {
 	}
 
 	static void Build () {
-		menus = new[] { "StartMenu", "PauseMenu", "HowToPlay", "EndMenu", "Controls" }.Select(name => new GameObject(name) { active = name == "StartMenu" }).ToArray();
+		menus = new[] { "StartMenu", "PauseMenu", "HowToPlay", "EndMenu", "Controls" }.Select(name => new GameObject(name) { active = name == "StartMenu" && !ongui }).ToArray();
 		healthBar = new GameObject("HealthBar").AddComponent<UISprite>();
 		killCount = Label("KillCount", "0  Hell Minions Slain!");
 		timer = Label("Timer", "0:00");
@@ -125,12 +131,28 @@ public static class Player {
 		level.enemySpawnPoints = Enumerable.Range(0, 8).Select(i => Make("EnemySpawn", 20 * (float) Math.Sin(i * Math.PI / 4), 20 * (float) Math.Cos(i * Math.PI / 4), 0).transform).ToArray();
 		level.killCountText = killCount;
 		level.timerText = timer;
-		GUIScript gui = controller.AddComponent<GUIScript>();
-		gui.startMenu = menus[0];
-		gui.pauseMenu = menus[1];
-		gui.howToPlay = menus[2];
-		gui.endMenu = menus[3];
-		gui.controls = menus[4];
-		gui.highScoreLabel = highScore;
+		if (ongui) {
+			GameMenu menu = controller.AddComponent<GameMenu>();
+			string[] sizes = { "XXS", "XS", "S", "M", "L", "XL", "XXL" };
+			for (int i = 0; i < sizes.Length; i++) {
+				GUISkin skin = new GUISkin { name = sizes[i] + "Skin" };
+				skin.label.fontSize = skin.button.fontSize = 8 + 2 * i;
+				skin.button.fixedHeight = 20 + 5 * i;
+				typeof(GameMenu).GetField(skin.name).SetValue(menu, skin);
+			}
+			menu.BGImageFile = new Texture { name = "Background" };
+			menu.crediticons = new[] { new Texture { name = "Bluefield Games logo" } };
+			menu.howToPlayIcons = new[] { new Texture { name = "Poison imp icon" }, new Texture { name = "Hell minion icon" } };
+			menu.start = menus[4];
+		}
+		else {
+			GUIScript gui = controller.AddComponent<GUIScript>();
+			gui.startMenu = menus[0];
+			gui.pauseMenu = menus[1];
+			gui.howToPlay = menus[2];
+			gui.endMenu = menus[3];
+			gui.controls = menus[4];
+			gui.highScoreLabel = highScore;
+		}
 	}
 }

@@ -86,7 +86,7 @@ public class LevelController : MonoBehaviour {
 	
 	public virtual void showEndMenu () {
 		Debug.Log("showEndMenu");
-		((GUIScript)gameObject.GetComponent(typeof(GUIScript))).GameHasEnded();
+		gameObject.SendMessage("GameHasEnded");
 	}
 	
 	//GAME ENDS WHEN CHARACTERS DIES - Score override

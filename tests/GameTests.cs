@@ -32,12 +32,15 @@ static class Level {
 	public static void Play () {
 		Begin();
 		Player.level.maxDevilCount = 0;
-		Run("classicButtonPressed");
+		Run(Player.ongui ? "Play Classic Cam" : "classicButtonPressed");
 	}
 }
 
 public class GameTests {
-	public GameTests () { Application.platform = RuntimePlatform.LinuxPlayer; }
+	public GameTests () {
+		Player.ongui = false;
+		Application.platform = RuntimePlatform.LinuxPlayer;
+	}
 
 	[Fact]
 	public void StartsPausedOnTheStartMenu () {
