@@ -119,7 +119,7 @@ namespace UnityEngine {
 		public static void Frame (float seconds) {
 			Time.deltaTime = seconds * Time.timeScale;
 			Time.timeSinceLevelLoad += Time.deltaTime;
-			foreach (MonoBehaviour b in objects.Where(g => g.active).SelectMany(g => g.components.OfType<MonoBehaviour>()).ToList()) Awake(b);
+			foreach (MonoBehaviour b in Scripts().ToList()) Awake(b);
 			foreach (MonoBehaviour b in Behaviours().Where(b => !b.started)) { b.started = true; Call(b, "Start"); }
 			if (Time.deltaTime > 0) Physics();
 			Each("Update");
@@ -136,9 +136,9 @@ namespace UnityEngine {
 			if (loading) { loading = false; Load(); }
 		}
 
-		static List<MonoBehaviour> Behaviours () {
-			return objects.Where(g => g.active).SelectMany(g => g.components.OfType<MonoBehaviour>()).Where(b => b.enabled && !b.destroyed).ToList();
-		}
+		static IEnumerable<MonoBehaviour> Scripts () { return objects.Where(g => g.active).SelectMany(g => g.components.OfType<MonoBehaviour>()); }
+
+		static List<MonoBehaviour> Behaviours () { return Scripts().Where(b => b.enabled && !b.destroyed).ToList(); }
 
 		static void Each (string method) { foreach (MonoBehaviour b in Behaviours().Where(b => b.started)) Call(b, method); }
 
