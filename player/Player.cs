@@ -41,8 +41,8 @@ public static class Player {
 			for (int frame = 0; frame < Math.Round(seconds * 30); frame++) Engine.Frame(1 / 30f);
 			return;
 		}
-		if (words[0] == "Horizontal" || words[0] == "Vertical") Input.axes[words[0]] = float.Parse(words[1], CultureInfo.InvariantCulture);
-		else if (words[0] == "slider") GUI.slider = float.Parse(words[1], CultureInfo.InvariantCulture);
+		if ((words[0] == "Horizontal" || words[0] == "Vertical") && words.Length > 1) Input.axes[words[0]] = float.Parse(words[1], CultureInfo.InvariantCulture);
+		else if (words[0] == "slider" && words.Length > 1) GUI.slider = float.Parse(words[1], CultureInfo.InvariantCulture);
 		else if (line == "Fire1" || line == "Fire2" || line == "escape") Input.pressed.Add(line);
 		else {
 			GUI.click = line;

@@ -106,7 +106,7 @@ public class CharacterScript : MonoBehaviour {
 		if (!invincible)
 		{
 			Vector3 spawnPos = transform.position + (transform.forward * attackOffset.x) + (Vector3.up * attackOffset.y);
-			GameObject clone = (GameObject)Instantiate(projectileObj, spawnPos, new Quaternion(0,0,0,0));
+			GameObject clone = (GameObject)Instantiate(projectileObj, spawnPos, Quaternion.identity);
 			((PlayerProjectile) clone.GetComponent(typeof(PlayerProjectile))).startUp(projectileSize, transform.forward, transform.rotation, attackPower);
 		}
 	}
@@ -114,16 +114,16 @@ public class CharacterScript : MonoBehaviour {
 	IEnumerator  Explode () {
 		if (!invincible && explosionAmmo>=1)
 		{
+			explosionAmmo--;
 			animation.Play(castAnimation.name);
 			yield return new WaitForSeconds(0.3f);
-			GameObject spawnMistInst = (GameObject) Instantiate(explosionObj, transform.position, new Quaternion(0,0,0,0));
+			GameObject spawnMistInst = (GameObject) Instantiate(explosionObj, transform.position, Quaternion.identity);
 			((ParticleEmitter) spawnMistInst.GetComponent(typeof(ParticleEmitter))).minSize*=40;
 			((ParticleEmitter) spawnMistInst.GetComponent(typeof(ParticleEmitter))).maxSize*=40;
 			((ParticleEmitter) spawnMistInst.GetComponent(typeof(ParticleEmitter))).rndVelocity*=2;
 			((ParticleEmitter) spawnMistInst.GetComponent(typeof(ParticleEmitter))).worldVelocity*=2;
 			((ParticleAnimator) spawnMistInst.GetComponent(typeof(ParticleAnimator))).force*=2;
 			((LevelController) GameObject.Find("LevelController").GetComponent(typeof(LevelController))).killAllNearbyMinions();
-			explosionAmmo--;
 			if (explosionAmmo==0)
 			{
 				explosionButton.isActivated=false;

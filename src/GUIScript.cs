@@ -127,7 +127,7 @@ public class GUIScript : MonoBehaviour {
 	}
 	
 	public virtual void EscapePressed () {
-		if (IsBeginning())
+		if (IsBeginning() || endMenu.active)
 			return;
 		if (gameRunning==false)
 		{

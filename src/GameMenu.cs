@@ -181,7 +181,7 @@ public class GameMenu : MonoBehaviour
 			PauseGame();
 			break;
 		case Page.Main:
-			if (!IsBeginning())
+			if (!IsBeginning() && !gameEnded)
 			{
 				UnPauseGame();
 			}

@@ -186,7 +186,7 @@ public class LevelController : MonoBehaviour {
 		devilScale[4] = 0.5f;
 		
 		
-		GameObject clone = (GameObject)Instantiate(devilObj[type], spawnPoint.transform.position, new Quaternion(0,0,0,0));
+		GameObject clone = (GameObject)Instantiate(devilObj[type], spawnPoint.transform.position, Quaternion.identity);
 		((SCR_devil) clone.GetComponent(typeof(SCR_devil))).startUp(devilScale[type]);
 		clone.tag = "Enemy";
 		

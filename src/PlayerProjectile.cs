@@ -39,6 +39,10 @@ public class PlayerProjectile : MonoBehaviour
 			emitter.rndVelocity = emitter.rndVelocity * sc;
 			emitter.worldVelocity = moveDir * sc * 3.5f;
 		}
+		if (type == 1)
+		{
+			effect = GetComponentsInChildren(typeof(SCR_attackTrail))[0].transform;
+		}
 		speed = moveDir * moveSpeed * sc;
 		scaleDefault *= sc;
 		updateScale();

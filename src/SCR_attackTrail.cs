@@ -48,7 +48,7 @@ public class SCR_attackTrail : MonoBehaviour
 			}
 		}
 		displayColour();
-		if (action == 1 && !(alpha <= 0f))
+		if (action == 1 && !(alpha < 0f))
 		{
 			alpha -= Time.deltaTime * 5.5f;
 			if (!(alpha > 0f))

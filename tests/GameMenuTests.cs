@@ -86,6 +86,9 @@ public class GameMenuTests {
 		Run("0.5");
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal("<size=32>The well is toxic!</size> | Restart | High Score - 5", Page());
+		Run("escape");
+		Assert.Equal(0, Time.timeScale);
+		Assert.StartsWith("<size=32>The well is toxic!</size>", Page());
 		GameMenu ended = Menu();
 		Run("Restart");
 		Assert.NotSame(ended, Menu());

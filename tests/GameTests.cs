@@ -114,6 +114,9 @@ public class GameTests {
 		Assert.Equal(4, PlayerPrefs.GetInt("highscore"));
 		Assert.Equal(0, Time.timeScale);
 		Assert.Contains("menus: EndMenu\n", Player.Show());
+		Run("escape", "escape");
+		Assert.Equal(0, Time.timeScale);
+		Assert.Contains("menus: EndMenu\n", Player.Show());
 		LevelController ended = Player.level;
 		Run("RestartGame");
 		Assert.NotSame(ended, Player.level);
@@ -160,6 +163,16 @@ public class GameTests {
 		Spawn(2, 8, -4);
 		Run("Fire1", "1.5");
 		Assert.Equal("2  Hell Minions Slain!", Player.killCount.text);
+		GameObject bolt = new GameObject("Bolt"), trail = new GameObject("Trail");
+		bolt.AddComponent<Renderer>();
+		PlayerProjectile projectile = bolt.AddComponent<PlayerProjectile>();
+		projectile.type = 1;
+		trail.AddComponent<TrailRenderer>();
+		trail.AddComponent<SCR_attackTrail>().startUp(bolt.transform, new Vector3(0, 0, 0), Color.white, 0.2f, 0);
+		projectile.startUp(1, Vector3.forward, Quaternion.identity, 6);
+		Run("5");
+		Assert.False(trail);
+		Assert.True(bolt);
 	}
 
 	[Fact]
@@ -167,10 +180,11 @@ public class GameTests {
 		Play();
 		Spawn(1, 10, 10);
 		Spawn(3, -10, 10);
-		Run("Fire2", "0.2");
+		Run("Fire2", "Fire2", "0.2");
 		Assert.Equal(2, Minions().Length);
 		Run("0.2");
 		Assert.Empty(Minions());
+		Assert.Single(Engine.objects, o => o.name == "OBJ_Explosion(Clone)");
 		Assert.False(Player.explosionButton.isActivated);
 		GameObject minion = Spawn(2, 10, 10);
 		Run("Fire2", "0.5");
