@@ -38,7 +38,7 @@ public class CharacterScript : MonoBehaviour {
 	}
 	
 	public virtual void setHealthBar () {
-		float barAmount = Mathf.Clamp01((float) hp / hpMax);
+		float barAmount = Mathf.Clamp01(hp / hpMax);
 		healthBar.fillAmount = barAmount;
 	}
 	

@@ -238,7 +238,7 @@ public class GameMenu : MonoBehaviour
 
 	public virtual void ShowCredits()
 	{
-		BeginPage((int)((float)Screen.width * 0.8f), (int)((float)Screen.height * 0.8f));
+		BeginPage((int)(Screen.width * 0.8f), (int)(Screen.height * 0.8f));
 		foreach (string line in credits)
 		{
 			GUILayout.Label(line);
@@ -252,7 +252,7 @@ public class GameMenu : MonoBehaviour
 
 	public virtual void ShowHowToPlay()
 	{
-		BeginPage((int)((float)Screen.width * 0.8f), (int)((float)Screen.height * 0.8f));
+		BeginPage((int)(Screen.width * 0.8f), (int)(Screen.height * 0.8f));
 		foreach (string line in howToPlays)
 		{
 			GUILayout.Label(line);

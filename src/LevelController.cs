@@ -48,10 +48,10 @@ public class LevelController : MonoBehaviour {
 		
 		if (!showOnscreenControls)
 		{
-			((EasyButton)GameObject.Find("BasicSpellButton").GetComponent<EasyButton>()).enabled = false;
-			((EasyButton)GameObject.Find("JumpButton").GetComponent<EasyButton>()).enabled = false;
-			((EasyJoystick)GameObject.Find("Joystick").GetComponent<EasyJoystick>()).enabled = false;
-			((EasyButton)GameObject.Find("PauseButton").GetComponent<EasyButton>()).enabled = false;
+			GameObject.Find("BasicSpellButton").GetComponent<EasyButton>().enabled = false;
+			GameObject.Find("JumpButton").GetComponent<EasyButton>().enabled = false;
+			GameObject.Find("Joystick").GetComponent<EasyJoystick>().enabled = false;
+			GameObject.Find("PauseButton").GetComponent<EasyButton>().enabled = false;
 		}
 		
 		devil = new GameObject[30];
