@@ -81,7 +81,6 @@ public class CharacterScript : MonoBehaviour {
 				animation.Play(deathAnimation.name);
  				((ThirdPersonController) gameObject.GetComponent(typeof(ThirdPersonController))).killCharacter();
 				invincible = true; //player cant be injured while dead
-				Component[] localEffects = GetComponentsInChildren(typeof(Transform));
 				Invoke("WakeUp",3);
 			}
 		}

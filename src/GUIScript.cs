@@ -146,7 +146,7 @@ public class GUIScript : MonoBehaviour {
 		if (newHighScore == 0)
 			return "0";
 		else
-			return string.Empty + newHighScore;
+			return newHighScore.ToString();
 		
 	}
 	

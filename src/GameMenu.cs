@@ -144,12 +144,7 @@ public class GameMenu : MonoBehaviour
 
 	public static bool IsBrowser()
 	{
-		bool isBrowser = Application.platform == RuntimePlatform.OSXWebPlayer;
-		if (!isBrowser)
-		{
-			isBrowser = Application.platform == RuntimePlatform.WindowsWebPlayer;
-		}
-		return isBrowser;
+		return Application.platform == RuntimePlatform.OSXWebPlayer || Application.platform == RuntimePlatform.WindowsWebPlayer;
 	}
 
 	public virtual string GetHighScore()

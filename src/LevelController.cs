@@ -105,7 +105,6 @@ public class LevelController : MonoBehaviour {
 	
 
 	public virtual void SpawnRandomDevils () {
-		var True = true;
 		int numToSpawn;
 		int spawnPoint;
 		int devilType;
@@ -132,8 +131,6 @@ public class LevelController : MonoBehaviour {
 		else
 			numToSpawn = Random.Range(1,7);
 		
-		Random rand = new Random();
-		Random rand2 = new Random();
 		spawned = new bool[8];
 		spawned[0]=false;
 		spawned[1]=false;
@@ -147,7 +144,7 @@ public class LevelController : MonoBehaviour {
 		{		
 			spawnPoint = Random.Range(0,8);
 			devilType = Random.Range(0,5);
-			while (spawned[spawnPoint]==True)
+			while (spawned[spawnPoint])
 			{
 				spawnPoint = Random.Range(0,8);
 			}
@@ -227,12 +224,12 @@ public class LevelController : MonoBehaviour {
 		float totalTime = Time.timeSinceLevelLoad;
 		int mins = (int) totalTime/60;
 		int secs = (int) totalTime%60;
-		object timerStr = null; 
+		string timerStr;
 		if (secs<10)
 			timerStr = (mins+":0")+secs;
 		else
 			timerStr = (mins+":")+secs;
-		timerText.text = (string) timerStr;
+		timerText.text = timerStr;
 	}
 	
 	public virtual void Main () {

@@ -66,7 +66,7 @@ public class PlayerProjectile : MonoBehaviour
 		}
 		if (action == 1 && !(actionCounter < 1f))
 		{
-			UnityEngine.Object.Destroy(gameObject);
+			Destroy(gameObject);
 		}
 	}
 

@@ -20,9 +20,8 @@ public class SCR_attackTrail : MonoBehaviour
 		lifeSpan = duration;
 		((TrailRenderer)GetComponent(typeof(TrailRenderer))).startWidth = width;
 		((TrailRenderer)GetComponent(typeof(TrailRenderer))).endWidth = width;
-		Transform transform = base.transform;
 		transform.parent = target.transform;
-		base.transform.localPosition = offset;
+		transform.localPosition = offset;
 		displayColour();
 	}
 
@@ -54,7 +53,7 @@ public class SCR_attackTrail : MonoBehaviour
 			if (!(alpha > 0f))
 			{
 				alpha = 0f;
-				UnityEngine.Object.Destroy(gameObject);
+				Destroy(gameObject);
 			}
 		}
 	}
