@@ -319,7 +319,7 @@ public class GameMenu : MonoBehaviour
 		AlternateCameraScript alternateCameraScript = (AlternateCameraScript)GameObject.Find("Main Camera").GetComponent("AlternateCameraScript");
 		if (!gameEnded)
 		{
-			if (GUILayout.Button((!IsBeginning()) ? "Continue" : "Play Classic Cam"))
+			if (GUILayout.Button(IsBeginning() ? "Play Classic Cam" : "Continue"))
 			{
 				if (IsBeginning())
 				{

@@ -59,12 +59,12 @@ public class PlayerProjectile : MonoBehaviour
 			{
 				transform.Rotate(Vector3.forward * Time.deltaTime * 650f);
 			}
-			if (!(actionCounter < 4.5f))
+			if (actionCounter >= 4.5f)
 			{
 				kill();
 			}
 		}
-		if (action == 1 && !(actionCounter < 1f))
+		if (action == 1 && actionCounter >= 1f)
 		{
 			Destroy(gameObject);
 		}
@@ -72,10 +72,10 @@ public class PlayerProjectile : MonoBehaviour
 
 	private void updateScale()
 	{
-		if (!(scale >= 1f))
+		if (scale < 1f)
 		{
 			scale += Time.deltaTime * scaleSpeed;
-			if (!(scale < 1f))
+			if (scale >= 1f)
 			{
 				scale = 1f;
 			}

@@ -29,28 +29,28 @@ public class SCR_attackTrail : MonoBehaviour
 	{
 		if (action == 0)
 		{
-			if (!(alpha >= 1f))
+			if (alpha < 1f)
 			{
 				alpha += Time.deltaTime * 11f;
-				if (!(alpha < 1f))
+				if (alpha >= 1f)
 				{
 					alpha = 1f;
 				}
 			}
-			if (!(lifeSpan <= 0f))
+			if (lifeSpan > 0f)
 			{
 				lifeCounter += Time.deltaTime;
-				if (!(lifeCounter < lifeSpan))
+				if (lifeCounter >= lifeSpan)
 				{
 					kill();
 				}
 			}
 		}
 		displayColour();
-		if (action == 1 && !(alpha < 0f))
+		if (action == 1 && alpha >= 0f)
 		{
 			alpha -= Time.deltaTime * 5.5f;
-			if (!(alpha > 0f))
+			if (alpha <= 0f)
 			{
 				alpha = 0f;
 				Destroy(gameObject);
