@@ -15,7 +15,4 @@ public class AlternateCameraScript : MonoBehaviour {
 	public virtual void Update () {
 		transform.position = new Vector3(target.position.x, (target.position.y + distanceUp), (target.position.z - distanceBack));
 	}
-	
-	public virtual void Main () {
-	}
 }

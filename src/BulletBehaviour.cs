@@ -15,7 +15,4 @@ public class BulletBehaviour : MonoBehaviour {
 	public virtual void OnCollisionEnter (Collision collision) {
 		Destroy(gameObject);
 	}
-	
-	public virtual void Main () {
-	}
 }

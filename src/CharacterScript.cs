@@ -129,7 +129,4 @@ public class CharacterScript : MonoBehaviour {
 			}
 		}
 	}
-	
-	public virtual void Main () {
-	}
 }

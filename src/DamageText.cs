@@ -35,7 +35,4 @@ public class DamageText : MonoBehaviour {
 			Destroy(gameObject);
 		}
 	}
-	
-	public virtual void Main () {
-	}
 }

@@ -161,7 +161,4 @@ public class GUIScript : MonoBehaviour {
 			AudioListener.pause = true;
 		}
 	}
-	
-	public virtual void Main () {
-	}
 }

@@ -231,7 +231,4 @@ public class LevelController : MonoBehaviour {
 			timerStr = (mins+":")+secs;
 		timerText.text = timerStr;
 	}
-	
-	public virtual void Main () {
-	}
 }
