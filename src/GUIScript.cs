@@ -142,11 +142,11 @@ public class GUIScript : MonoBehaviour {
 	}
 	
 	public virtual string GetHighScore () {
-		int newHighScore = PlayerPrefs.GetInt("highscore");
-		if (newHighScore == 0)
+		int highScore = PlayerPrefs.GetInt("highscore");
+		if (highScore == 0)
 			return "0";
 		else
-			return newHighScore.ToString();
+			return highScore.ToString();
 		
 	}
 	

@@ -92,11 +92,9 @@ public class LevelController : MonoBehaviour {
 	//GAME ENDS WHEN CHARACTERS DIES - Score override
 	public virtual void GameEnd () {
 		Debug.Log("GAME END");
-		int newHighScore = PlayerPrefs.GetInt("highscore");
-		if (newHighScore==0)
-			newHighScore = 0;
+		int highScore = PlayerPrefs.GetInt("highscore");
        
-        if (minionsKilled > newHighScore)
+        if (minionsKilled > highScore)
             PlayerPrefs.SetInt("highscore", minionsKilled);
 		
 		showEndMenu();
